@@ -1,0 +1,13 @@
+// Stand-in for MahApps.Metro's MetroWindow (the MahApps.Metro package is not served here): a plain
+// WPF Window, without the Metro chrome.
+using System.Windows;
+using System.Windows.Markup;
+
+[assembly: XmlnsDefinition("http://metro.mahapps.com/winfx/xaml/controls", "MahApps.Metro.Controls")]
+
+namespace MahApps.Metro.Controls
+{
+    public class MetroWindow : Window
+    {
+    }
+}
