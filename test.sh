@@ -5,4 +5,5 @@ cd "$(dirname "$0")"
 source ./env.sh
 trap stop_xvfb EXIT
 dotnet build SaaS.sln
-dotnet test SaaS.sln --no-build
+# One test project at a time: the UI tests share one display, pointer and clipboard.
+dotnet test SaaS.sln --no-build -m:1

@@ -66,8 +66,8 @@ namespace SaaS.OfficialWebSite.ColorPicker
                     var colorIcon = CreateColorIcon(record.Color);
                     imgColorHistory.Images.Add(colorIcon);
 
-                    // 创建ListViewItem，序号为当前图标数量，使用图标索引作为ImageIndex
-                    var item = new ListViewItem(imgColorHistory.Images.Count.ToString()) { Tag = record, ImageIndex = imgColorHistory.Images.Count - 1 };
+                    // Rows count down from the total (newest highest), as AddHistoryItem numbers them
+                    var item = new ListViewItem((_colorHistory.Count - imgColorHistory.Images.Count + 1).ToString()) { Tag = record, ImageIndex = imgColorHistory.Images.Count - 1 };
                     item.SubItems.Add(record.TimeText);
                     item.SubItems.Add(record.ScreenPoint.X.ToString());
                     item.SubItems.Add(record.ScreenPoint.Y.ToString());
@@ -294,7 +294,8 @@ namespace SaaS.OfficialWebSite.ColorPicker
         private void HideToTray()
         {
             Hide();
-            ShowInTaskbar = false;
+            // ShowInTaskbar stays as is: a hidden window has no taskbar button, and under Mono
+            // changing it recreates the window visible and raises Load again.
             notifyIcon!.Visible = true;
         }
 

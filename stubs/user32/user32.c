@@ -376,6 +376,16 @@ void keybd_event(unsigned char bVk, unsigned char bScan, unsigned int dwFlags, u
     pthread_mutex_unlock(&lock);
 }
 
+BOOL PostMessage(HWND hWnd, UINT Msg, uintptr_t wParam, intptr_t lParam)
+{
+    if (!hWnd || !ensure_display())
+        return 0;
+    pthread_mutex_lock(&lock);
+    post_message(hWnd, Msg, (long)wParam, (long)lParam);
+    pthread_mutex_unlock(&lock);
+    return 1;
+}
+
 /* The rest lets the calling code go on: no other program's windows are found here. */
 HWND FindWindow(const char *lpClassName, const char *lpWindowName)
 {
