@@ -9,4 +9,12 @@ source ./env.sh
 trap stop_xvfb EXIT
 dotnet build "$project"
 name=$(basename "$project" .csproj)
+if [ "$(basename "$part")" = 005_SaaSOfficialWebSiteScreenshot ]; then
+    # The OCR stand-in on a free local port, and the built exe's config pointed at it.
+    port=$(python3 -c 'import socket; s = socket.socket(); s.bind(("127.0.0.1", 0)); print(s.getsockname()[1])')
+    python3 stubs/ocr-server/server.py "$port" &
+    OCR_PID=$!
+    trap 'stop_xvfb; kill $OCR_PID 2>/dev/null' EXIT
+    sed -i "s#<value>http://[^<]*/ocr/file</value>#<value>http://127.0.0.1:$port/ocr/file</value>#" "$part/src/bin/Debug/net48/$name.exe.config"
+fi
 mono "$part/src/bin/Debug/net48/$name.exe"

@@ -191,7 +191,7 @@ namespace SaaS.OfficialWebSite.Screenshot
                     fileContent.Headers.ContentType = System.Net.Http.Headers.MediaTypeHeaderValue.Parse("image/png");
                     content.Add(fileContent, "file", "screenshot.png");
 
-                    var response = await client.PostAsync("http://203.0.113.10:9079/ocr/file", content);
+                    var response = await client.PostAsync(Settings.Default.OcrServiceUrl, content);
 
                     if (!response.IsSuccessStatusCode)
                     {

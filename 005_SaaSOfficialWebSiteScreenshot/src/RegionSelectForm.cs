@@ -589,6 +589,8 @@ namespace SaaS.OfficialWebSite.Screenshot
 
             _inlineEditor.Visible = false;
             _canvas.Controls.Remove(_inlineEditor);
+            // Focus leaves the removed editor, so Ctrl+Z and the rest reach the form again.
+            _canvas.Focus();
             _inlineEditIndex = -2;
             _inlineEditorFont?.Dispose();
             _inlineEditorFont = null;
@@ -1467,10 +1469,9 @@ namespace SaaS.OfficialWebSite.Screenshot
                     _textAnnotations.Insert(action.TextIndex, action.TextAnnotation);
                     break;
                 case HistoryActionType.ModifyText:
-                    // ModifyText stores the old annotation object, so undo puts it back in place
-                    // of the edited one. Redo writes the same stored object back, so a redo after
-                    // an undo leaves the old text showing.
-                    _textAnnotations[action.TextIndex] = action.TextAnnotation;
+                    // ModifyText stores a copy of the old annotation. Undo and redo swap its
+                    // content with the live one's, so the stored copy always holds the other state.
+                    SwapTextContent(_textAnnotations[action.TextIndex], action.TextAnnotation);
                     break;
                 case HistoryActionType.MoveText:
                     // MoveText keeps the old position in OldPosition and the new one in
@@ -1507,7 +1508,7 @@ namespace SaaS.OfficialWebSite.Screenshot
                     _textAnnotations.RemoveAt(action.TextIndex);
                     break;
                 case HistoryActionType.ModifyText:
-                    _textAnnotations[action.TextIndex] = action.TextAnnotation;
+                    SwapTextContent(_textAnnotations[action.TextIndex], action.TextAnnotation);
                     break;
                 case HistoryActionType.MoveText:
                     _textAnnotations[action.TextIndex].Location = action.TextAnnotation.Location;
@@ -1515,6 +1516,12 @@ namespace SaaS.OfficialWebSite.Screenshot
             }
 
             InvalidateSelectionArea(Rectangle.Empty, _selection, false);
+        }
+
+        private static void SwapTextContent(TextAnnotation live, TextAnnotation stored)
+        {
+            (live.Text, live.Location, live.Color, stored.Text, stored.Location, stored.Color) =
+                (stored.Text, stored.Location, stored.Color, live.Text, live.Location, live.Color);
         }
 
         private void RestoreImageSnapshot(Bitmap snapshot)
