@@ -131,6 +131,20 @@ static void *event_loop(void *arg)
                         post_message(listeners[i], WM_CLIPBOARDUPDATE, 0, 0);
             }
         }
+        /* With no window manager nothing gives focus back when a focused window closes, and X
+         * discards key presses while the focus is None, the hotkey grabs' included. */
+        for (int i = 0; i < MAX_ENTRIES; i++) {
+            if (hotkeys[i].used) {
+                Window focus;
+                int revert;
+                XGetInputFocus(dpy, &focus, &revert);
+                if (focus == None) {
+                    XSetInputFocus(dpy, PointerRoot, RevertToPointerRoot, CurrentTime);
+                    XFlush(dpy);
+                }
+                break;
+            }
+        }
         pthread_mutex_unlock(&lock);
         poll(&pfd, 1, 50);
     }
