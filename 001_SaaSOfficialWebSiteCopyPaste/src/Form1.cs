@@ -524,6 +524,7 @@ namespace SaaS.OfficialWebSite.CopyPaste
             // 
             this.lblStatus.AutoSize = true;
             this.lblStatus.ForeColor = System.Drawing.Color.Green;
+            this.lblStatus.Text = "运行中";
             this.lblStatus.Location = new System.Drawing.Point(20, 116);
             this.lblStatus.Margin = new System.Windows.Forms.Padding(3, 0, 3, 0);
             this.lblStatus.Name = "lblStatus";
@@ -713,7 +714,7 @@ namespace SaaS.OfficialWebSite.CopyPaste
                 // A plain CreateParams gives a hidden window whose only job is to receive
                 // WM_HOTKEY for this id. The handle is created once and reused across
                 // re-registrations.
-                CreateHandle(new CreateParams());
+                CreateHandle(new CreateParams { Caption = string.Empty });
             }
 
             if (!NativeMethods.RegisterHotKey(Handle, HotkeyId, _modifiers, _virtualKey))
