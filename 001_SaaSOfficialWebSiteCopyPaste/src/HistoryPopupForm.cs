@@ -102,7 +102,10 @@ namespace SaaS.OfficialWebSite.CopyPaste
             }
 
             Hide();
-            Clipboard.SetText(_entries[index]);
+            // Not SetText: under Mono its DataObject marks the text formats serializable for the
+            // whole process, and reading a later copy from a program that answers every format
+            // (xclip) then throws in the monitor.
+            Clipboard.SetDataObject(_entries[index]);
             // Ctrl+V goes to whichever window has the focus, so the previous one is brought back
             // first.
             NativeMethods.SetForegroundWindow(_previousForeground);

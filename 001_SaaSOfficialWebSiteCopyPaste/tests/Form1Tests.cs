@@ -74,23 +74,27 @@ namespace SaaS.OfficialWebSite.CopyPaste.Tests
         }
 
         [Fact]
-        public void HotkeyOpensThePopupWithTheNewestFirstAndEscClosesIt()
+        public void HotkeyOpensThePopupNewestFirstAndEnterPutsTheEntryOnTheClipboard()
         {
             var older = "older " + Guid.NewGuid();
             Copy(older);
             WaitFor(() => Ui(() => Field<ClipboardHistoryService>("_history").Items.FirstOrDefault()) == older);
             Copy("newer");
             WaitFor(() => Ui(() => Field<ClipboardHistoryService>("_history").Items.FirstOrDefault()) == "newer");
+            // With the copying program gone the clipboard is empty, so only the choice can fill it.
+            Dispose();
+            WaitFor(() => Run("xclip", "-o -selection clipboard") != "newer");
 
+            // The popup opens at the pointer; away from Form1, the paste after choosing goes to the root.
+            Run("xdotool", "mousemove 1200 1000");
             Run("xdotool", "key ctrl+1");
             HistoryPopupForm popup = null;
             WaitFor(() => (popup = Ui(() => Application.OpenForms.OfType<HistoryPopupForm>().FirstOrDefault(f => f.Visible))) != null);
             var list = Ui(() => popup.Controls.OfType<ListBox>().Single().Items.Cast<string>().Take(2).ToArray());
             Assert.Equal(new[] { "newer", older }, list);
 
-            // Choosing (Enter) is left to a run of the program itself: under the test host the
-            // paste ends Mono's message loop on this non-main UI thread.
-            Run("xdotool", "key Escape");
+            Run("xdotool", "key Return");
+            WaitFor(() => Run("xclip", "-o -selection clipboard") == "newer");
             WaitFor(() => !Ui(() => popup.Visible));
         }
 
