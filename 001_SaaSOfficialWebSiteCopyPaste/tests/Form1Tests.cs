@@ -74,7 +74,7 @@ namespace SaaS.OfficialWebSite.CopyPaste.Tests
         }
 
         [Fact]
-        public void HotkeyOpensThePopupNewestFirstAndEnterPutsTheEntryOnTheClipboard()
+        public void HotkeyOpensThePopupNewestFirstEscClosesItAndEnterOnTheNextOpenPutsTheEntryOnTheClipboard()
         {
             var older = "older " + Guid.NewGuid();
             Copy(older);
@@ -93,6 +93,11 @@ namespace SaaS.OfficialWebSite.CopyPaste.Tests
             var list = Ui(() => popup.Controls.OfType<ListBox>().Single().Items.Cast<string>().Take(2).ToArray());
             Assert.Equal(new[] { "newer", older }, list);
 
+            // Each open takes the keyboard, not only the first.
+            Run("xdotool", "key Escape");
+            WaitFor(() => !Ui(() => popup.Visible));
+            Run("xdotool", "key ctrl+1");
+            WaitFor(() => Run("xdotool", "getwindowfocus").Trim() == Ui(() => popup.Handle.ToString()));
             Run("xdotool", "key Return");
             WaitFor(() => Run("xclip", "-o -selection clipboard") == "newer");
             WaitFor(() => !Ui(() => popup.Visible));

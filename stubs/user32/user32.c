@@ -13,6 +13,7 @@
 #include <X11/XKBlib.h>
 #include <X11/extensions/Xfixes.h>
 #include <X11/extensions/XTest.h>
+#include <errno.h>
 #include <poll.h>
 #include <pthread.h>
 #include <stdint.h>
@@ -30,6 +31,7 @@ typedef unsigned int UINT;
 #define WM_HOTKEY 0x0312
 #define WM_CLIPBOARDUPDATE 0x031D
 #define KEYEVENTF_KEYUP 0x0002
+#define ERROR_HOTKEY_ALREADY_REGISTERED 1409
 #define MAX_ENTRIES 64
 
 struct hotkey { HWND hwnd; int id; UINT mods; UINT vk; KeyCode code; unsigned int xmods; int used; };
@@ -41,6 +43,7 @@ static int fixes_event_base = -1;
 static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
 static struct hotkey hotkeys[MAX_ENTRIES];
 static HWND listeners[MAX_ENTRIES];
+static Window pending_focus;
 static int x_error;
 static XErrorHandler previous_handler;
 
@@ -63,6 +66,8 @@ static int ensure_display(void)
     int error_base;
     if (!XFixesQueryExtension(dpy, &fixes_event_base, &error_base))
         fixes_event_base = -1;
+    /* Focus events on the root wake the event thread as soon as the focus falls to None. */
+    XSelectInput(dpy, root, FocusChangeMask);
     pthread_t thread;
     pthread_create(&thread, NULL, event_loop, NULL);
     pthread_detach(thread);
@@ -109,6 +114,12 @@ static void post_message(HWND hwnd, long msg, long wparam, long lparam)
     trap_end();
 }
 
+static void focus_window(Window window)
+{
+    XRaiseWindow(dpy, window);
+    XSetInputFocus(dpy, window, RevertToParent, CurrentTime);
+}
+
 static void *event_loop(void *arg)
 {
     (void)arg;
@@ -125,6 +136,12 @@ static void *event_loop(void *arg)
                     if (h->used && h->code == ev.xkey.keycode && h->xmods == state)
                         post_message(h->hwnd, WM_HOTKEY, h->id, (long)((h->vk << 16) | h->mods));
                 }
+            } else if (ev.type == VisibilityNotify && ev.xvisibility.window == pending_focus) {
+                trap_begin();
+                XSelectInput(dpy, pending_focus, NoEventMask);
+                focus_window(pending_focus);
+                trap_end();
+                pending_focus = None;
             } else if (fixes_event_base >= 0 && ev.type == fixes_event_base + XFixesSelectionNotify) {
                 for (int i = 0; i < MAX_ENTRIES; i++)
                     if (listeners[i])
@@ -240,8 +257,10 @@ BOOL RegisterHotKey(HWND hWnd, int id, UINT fsModifiers, UINT vk)
     struct hotkey *slot = NULL;
     for (int i = 0; i < MAX_ENTRIES; i++) {
         struct hotkey *h = &hotkeys[i];
-        if (h->used && ((h->hwnd == hWnd && h->id == id) || (h->code == code && h->xmods == xmods)))
+        if (h->used && ((h->hwnd == hWnd && h->id == id) || (h->code == code && h->xmods == xmods))) {
+            errno = ERROR_HOTKEY_ALREADY_REGISTERED;
             goto done;
+        }
         if (!h->used && !slot)
             slot = h;
     }
@@ -257,6 +276,7 @@ BOOL RegisterHotKey(HWND hWnd, int id, UINT fsModifiers, UINT vk)
         ungrab(slot);
         trap_end();
         slot->used = 0;
+        errno = ERROR_HOTKEY_ALREADY_REGISTERED;
     } else {
         ok = 1;
     }
@@ -365,10 +385,21 @@ BOOL SetForegroundWindow(HWND hWnd)
 {
     if (!hWnd || !ensure_display())
         return 0;
+    Window window = (Window)(uintptr_t)hWnd;
+    XWindowAttributes attributes;
     pthread_mutex_lock(&lock);
     trap_begin();
-    XRaiseWindow(dpy, (Window)(uintptr_t)hWnd);
-    XSetInputFocus(dpy, (Window)(uintptr_t)hWnd, RevertToParent, CurrentTime);
+    /* A window just shown is mapped later by Mono: as on Windows it gets the keyboard, once it
+     * becomes viewable (VisibilityNotify, seen by the event thread). */
+    long mask = window == root ? FocusChangeMask : NoEventMask;
+    XSelectInput(dpy, window, mask | VisibilityChangeMask);
+    pending_focus = None;
+    if (XGetWindowAttributes(dpy, window, &attributes) && attributes.map_state != IsViewable) {
+        pending_focus = window;
+    } else {
+        XSelectInput(dpy, window, mask);
+        focus_window(window);
+    }
     int failed = trap_end();
     pthread_mutex_unlock(&lock);
     return !failed;
