@@ -4,31 +4,27 @@ using System.Windows.Forms;
 namespace SaaS.OfficialWebSite.ColorPicker
 {
     /// <summary>
-    /// Covers one monitor with a still of it taken when picking began, and draws the picking
-    /// session's HUD on top, so the pixel sampled under the pointer is the one the user sees.
+    /// Covers one monitor with its part of the still that ScreenCaptureHelper took when picking
+    /// began, and draws the picking session's HUD on top. The pixels sampled come from the same
+    /// still, so they are the screen the user sees, under the HUD and the bars too.
     /// </summary>
     internal sealed class MonitorOverlayForm : Form
     {
         private readonly ScreenPickerContext _context;
-        private readonly Bitmap _snapshot;
+        private readonly Rectangle _bounds;
 
         public MonitorOverlayForm(Screen targetScreen, ScreenPickerContext context)
         {
             TargetScreen = targetScreen;
             _context = context;
 
-            Rectangle bounds = MultiScreenHelper.GetPhysicalBounds(targetScreen);
-            _snapshot = new Bitmap(bounds.Width, bounds.Height);
-            using (Graphics graphics = Graphics.FromImage(_snapshot))
-            {
-                graphics.CopyFromScreen(bounds.Location, Point.Empty, bounds.Size);
-            }
+            _bounds = MultiScreenHelper.GetPhysicalBounds(targetScreen);
 
             FormBorderStyle = FormBorderStyle.None;
             StartPosition = FormStartPosition.Manual;
             ShowInTaskbar = false;
             TopMost = true;
-            Bounds = bounds;
+            Bounds = _bounds;
             Cursor = Cursors.Cross;
             SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.UserPaint, true);
         }
@@ -42,18 +38,10 @@ namespace SaaS.OfficialWebSite.ColorPicker
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            e.Graphics.DrawImage(_snapshot, e.ClipRectangle, e.ClipRectangle, GraphicsUnit.Pixel);
+            Rectangle screenArea = e.ClipRectangle;
+            screenArea.Offset(_bounds.Location);
+            ScreenCaptureHelper.DrawStill(e.Graphics, e.ClipRectangle, screenArea);
             _context.Render(this, e.Graphics);
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing)
-            {
-                _snapshot.Dispose();
-            }
-
-            base.Dispose(disposing);
         }
     }
 }

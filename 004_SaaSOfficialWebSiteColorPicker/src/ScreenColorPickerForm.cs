@@ -37,7 +37,8 @@ namespace SaaS.OfficialWebSite.ColorPicker
         {
             base.OnShown(e);
 
-            // Every still is taken before any overlay shows, so none captures another overlay.
+            // The still is taken before any overlay shows, so it holds none of them.
+            ScreenCaptureHelper.TakeStill();
             foreach (Screen screen in Screen.AllScreens)
             {
                 _overlays.Add(new MonitorOverlayForm(screen, _context));
@@ -63,6 +64,7 @@ namespace SaaS.OfficialWebSite.ColorPicker
             }
 
             _overlays.Clear();
+            ScreenCaptureHelper.ReleaseStill();
             _context.Dispose();
             base.OnFormClosed(e);
         }

@@ -16,17 +16,19 @@ namespace SaaS.OfficialWebSite.ColorPicker.Tests
         [Fact]
         public void PickPutsTheColourUnderThePointerInTheBoxesAndOnTopOfTheHistory()
         {
-            using (new ColourWindow("#3366cc", 0, 0, 200))
+            // Under the hint bar that the overlay draws at the top centre: the screen's colour
+            // is picked, not the bar's.
+            using (new ColourWindow("#3366cc", 540, 0, 200))
             using (var app = new App())
             {
                 StartPicking(app);
-                Sandbox.Run("xdotool", "mousemove 120 130 mousedown 1 sleep 0.15 mouseup 1");
+                Sandbox.Run("xdotool", "mousemove 640 30 mousedown 1 sleep 0.15 mouseup 1");
                 WaitForMainWindow(app);
 
                 var history = app.Field<ListView>("lvHistory");
                 Assert.Equal("#3366CC", app.Ui(() => app.Field<TextBox>("txtHex").Text));
                 Assert.Equal("rgb(51, 102, 204)", app.Ui(() => app.Field<TextBox>("txtRgb").Text));
-                Assert.Equal("X: 120, Y: 130", app.Ui(() => app.Field<TextBox>("txtCoordinate").Text));
+                Assert.Equal("X: 640, Y: 30", app.Ui(() => app.Field<TextBox>("txtCoordinate").Text));
                 Assert.Equal("#3366CC", app.Ui(() => history.Items[0].SubItems[4].Text));
                 Assert.Equal(Color.FromArgb(51, 102, 204).ToArgb(), new ColorHistory().Records[0].Color.ToArgb());
             }
