@@ -178,7 +178,7 @@ namespace SaaS.OfficialWebSite.CopyPaste
 
         private void UpdateCountLabel()
         {
-            lblCount.Text = string.Format(Properties.Resources.LblCount, _history.Count, 3);
+            lblCount.Text = string.Format(Properties.Resources.LblCount, _history.Count, _settings.MaxHistoryItems);
         }
 
         private void btnSetHotkey_Click(object sender, EventArgs e)

@@ -70,7 +70,7 @@ namespace SaaS.OfficialWebSite.CopyPaste.Tests
             var text = "copied elsewhere " + Guid.NewGuid();
             Copy(text);
             WaitFor(() => Ui(() => Field<ClipboardHistoryService>("_history").Items.FirstOrDefault()) == text);
-            Assert.Equal(string.Format(Properties.Resources.LblCount, Ui(() => Field<ClipboardHistoryService>("_history").Count), 3), Text("lblCount"));
+            Assert.Equal(string.Format(Properties.Resources.LblCount, Ui(() => Field<ClipboardHistoryService>("_history").Count), Ui(() => Field<NumericUpDown>("numMaxHistory").Value)), Text("lblCount"));
         }
 
         [Fact]
@@ -137,7 +137,7 @@ namespace SaaS.OfficialWebSite.CopyPaste.Tests
             Run("xdotool", "windowfocus --sync " + Ui(() => confirm.Handle.ToInt64()));
             Run("xdotool", "key Return");
             WaitFor(() => Ui(() => Field<ClipboardHistoryService>("_history").Count) == 0);
-            Assert.Equal(string.Format(Properties.Resources.LblCount, 0, 3), Text("lblCount"));
+            Assert.Equal(string.Format(Properties.Resources.LblCount, 0, Ui(() => Field<NumericUpDown>("numMaxHistory").Value)), Text("lblCount"));
         }
 
         private T Field<T>(string name)

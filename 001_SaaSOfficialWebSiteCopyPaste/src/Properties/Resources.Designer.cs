@@ -181,7 +181,7 @@ namespace SaaS.OfficialWebSite.CopyPaste.Properties {
         }
 
         /// <summary>
-        ///   查找类似 历史记录：{0} 条 的本地化字符串。
+        ///   查找类似 历史记录：{0}/{1} 条 的本地化字符串。
         /// </summary>
         internal static string LblCount {
             get {
