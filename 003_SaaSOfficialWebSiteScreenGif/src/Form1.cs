@@ -173,8 +173,8 @@ namespace SaaS.OfficialWebSite.ScreenGif
 
         /// <summary>
         /// The main window is minimized so it does not cover the area being picked. The finally
-        /// block restores it only when no recording started, because a started recording manages
-        /// the window itself.
+        /// block restores it unless a recording started that keeps it minimized
+        /// (chkMinimizeOnRecord); such a recording gives it back at stop.
         /// </summary>
         private void btnSelectRegion_Click(object? sender, EventArgs e)
         {
@@ -198,7 +198,13 @@ namespace SaaS.OfficialWebSite.ScreenGif
             }
             finally
             {
-                if (!_recording) WindowState = _windowStateBeforeRecord;
+                // The minimize hid the form (see Form1_Resize), and a hidden form takes a new
+                // state without showing.
+                if (!_recording || !chkMinimizeOnRecord.Checked)
+                {
+                    Show();
+                    WindowState = _windowStateBeforeRecord;
+                }
             }
         }
 
@@ -324,9 +330,13 @@ namespace SaaS.OfficialWebSite.ScreenGif
 
             if (chkMinimizeOnRecord.Checked || WindowState == FormWindowState.Minimized)
             {
-                _windowStateBeforeRecord = WindowState;
+                // A window minimized already, as btnSelectRegion_Click leaves it, keeps the state
+                // saved before that.
                 if (WindowState != FormWindowState.Minimized)
+                {
+                    _windowStateBeforeRecord = WindowState;
                     WindowState = FormWindowState.Minimized;
+                }
             }
 
             // Pumping messages here lets the minimize, and the hide done by the Resize handler,
@@ -349,6 +359,8 @@ namespace SaaS.OfficialWebSite.ScreenGif
             // One frame is taken at once, so the recording starts at t = 0 rather than one
             // interval later.
             CaptureFrame();
+            // A failed first frame has already stopped the recording and said why.
+            if (!_recording) return;
 
             SetStatus(string.Format(Properties.Resources.StatusRecordingStarted, fps));
             trayIcon.ShowBalloonTip(2000, Properties.Resources.BalloonRecordingStartedTitle,
@@ -600,12 +612,12 @@ namespace SaaS.OfficialWebSite.ScreenGif
         }
 
         /// <summary>
-        /// Closing only hides the form to the tray unless an exit was requested through
-        /// ExitApplication.
+        /// Closing by the user only hides the form to the tray unless an exit was requested
+        /// through ExitApplication; a logoff or shutdown closes it.
         /// </summary>
         private void Form1_FormClosing(object? sender, FormClosingEventArgs e)
         {
-            if (_forceExit)
+            if (_forceExit || e.CloseReason != CloseReason.UserClosing)
             {
                 if (_recording)
                 {

@@ -227,6 +227,11 @@ namespace SaaS.OfficialWebSite.ScreenGif.Tests
             Assert.True(Recording);
             RecorderApp.Xdotool("key F9");
             WaitForSaved();
+
+            // A logoff or shutdown is not held back to the tray as a user's close is.
+            var shutdown = new FormClosingEventArgs(CloseReason.WindowsShutDown, false);
+            _app.Ui(() => typeof(Form).GetMethod("OnFormClosing", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(_app.Form, new object[] { shutdown }));
+            Assert.False(shutdown.Cancel);
         }
 
         [Theory]
