@@ -114,7 +114,7 @@ namespace SaaS.OfficialWebSite.ColorPicker
         {
             e.Graphics.FillRectangle(_headerBrush!, e.Bounds);
 
-            var format = new StringFormat
+            using var format = new StringFormat
             {
                 Alignment = StringAlignment.Center,
                 LineAlignment = StringAlignment.Center
@@ -146,7 +146,8 @@ namespace SaaS.OfficialWebSite.ColorPicker
                 if (i < lvHistory.Columns.Count)
                 {
                     int colWidth = lvHistory.Columns[i].Width;
-                    int colX = 0;
+                    // Rows start left of the view when it is scrolled across.
+                    int colX = e.Bounds.Left;
 
                     // 计算列的实际位置
                     for (int j = 0; j < i; j++)
@@ -161,18 +162,22 @@ namespace SaaS.OfficialWebSite.ColorPicker
                     {
                         // 在第一列里绘制颜色图标
                         int iconX = colBounds.Left + iconPadding;
-                        e.Graphics.DrawImage(imgColorHistory.Images[e.Item.ImageIndex], iconX, iconY, iconSize, iconSize);
+                        // Each read of Images gives a new bitmap.
+                        using (var icon = imgColorHistory.Images[e.Item.ImageIndex])
+                        {
+                            e.Graphics.DrawImage(icon, iconX, iconY, iconSize, iconSize);
+                        }
 
                         // 计算文字区域，图标右侧开始
                         int textX = iconX + iconSize + 4;
                         var textBounds = new Rectangle(textX, colBounds.Top, colBounds.Width - (textX - colBounds.Left), colBounds.Height);
-                        var format = new StringFormat { LineAlignment = StringAlignment.Center };
+                        using var format = new StringFormat { LineAlignment = StringAlignment.Center };
                         e.Graphics.DrawString(e.Item.SubItems[i].Text, _listViewFont!, textBrush, textBounds, format);
                     }
                     else
                     {
                         // 其他列文本垂直居中
-                        var format = new StringFormat { LineAlignment = StringAlignment.Center };
+                        using var format = new StringFormat { LineAlignment = StringAlignment.Center };
                         e.Graphics.DrawString(e.Item.SubItems[i].Text, _listViewFont!, textBrush, colBounds, format);
                     }
 
@@ -277,12 +282,13 @@ namespace SaaS.OfficialWebSite.ColorPicker
         }
 
         /// <summary>
-        /// Closing the window only hides it to the tray; the close goes ahead only after menuExit
-        /// sets _isExiting, so Application.Exit must come after that flag is set.
+        /// Closing the window by the user only hides it to the tray; that close goes ahead only
+        /// after menuExit sets _isExiting, so Application.Exit must come after that flag is set.
+        /// A logoff or shutdown closes it.
         /// </summary>
         private void Form1_FormClosing(object? sender, FormClosingEventArgs e)
         {
-            if (_isExiting)
+            if (_isExiting || e.CloseReason != CloseReason.UserClosing)
             {
                 return;
             }
@@ -422,7 +428,10 @@ namespace SaaS.OfficialWebSite.ColorPicker
                 var oldImages = new List<Bitmap>();
                 for (int i = 0; i < imgColorHistory.Images.Count; i++)
                 {
-                    oldImages.Add(new Bitmap(imgColorHistory.Images[i]));
+                    using (var image = imgColorHistory.Images[i])
+                    {
+                        oldImages.Add(new Bitmap(image));
+                    }
                 }
 
                 // 重建ImageList：新图标在索引0，旧图标后移

@@ -322,12 +322,14 @@ namespace SaaS.OfficialWebSite.ColorPicker
             int screenWidth = screenBounds.Width;
             int screenHeight = screenBounds.Height;
 
+            int panelContentWidth = 320;
+
             // When the HUD would pass the right or bottom edge, it flips to the other side of the
             // pointer; the later clamps to 4 keep it from going off the top or left after
-            // flipping.
-            if (desiredLeft + magnifierSize + 20 > screenWidth)
+            // flipping. Across, the HUD is as wide as its info panel, not the magnifier.
+            if (desiredLeft + panelContentWidth + 20 > screenWidth)
             {
-                desiredLeft = localCursorPoint.X - magnifierSize - 24;
+                desiredLeft = localCursorPoint.X - panelContentWidth - 24;
             }
 
             if (desiredTop + magnifierSize + InfoPanelHeight + 20 > screenHeight)
@@ -345,7 +347,6 @@ namespace SaaS.OfficialWebSite.ColorPicker
                 desiredTop = 4;
             }
 
-            int panelContentWidth = 320;
             // Width is max(110 + 12, 320) = 320; height is 110 + 140 + 16 = 266. The bitmap is
             // only reallocated when these change.
             int hudWidth = Math.Max(magnifierSize + (HudPadding * 2), panelContentWidth);

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -40,7 +41,13 @@ namespace SaaS.OfficialWebSite.ColorPicker.Tests
             using (var app = new App())
             {
                 StartPicking(app);
-                Sandbox.Run("xdotool", "mousemove 120 130 keydown Escape sleep 0.15 keyup Escape");
+                // 200 px from the right edge the HUD, 320 px wide, flips to the pointer's left.
+                Sandbox.Run("xdotool", "mousemove 1080 130");
+                var picker = app.Ui(() => Application.OpenForms.OfType<ScreenColorPickerForm>().Single());
+                var context = (ScreenPickerContext)typeof(ScreenColorPickerForm).GetField("_context", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(picker);
+                Sandbox.WaitFor(() => app.Ui(() => context.CursorScreenPoint.X) == 1080, "the HUD to follow the pointer");
+                Assert.InRange(app.Ui(() => context.LastHudBounds.Right), 0, 1080);
+                Sandbox.Run("xdotool", "keydown Escape sleep 0.15 keyup Escape");
                 WaitForMainWindow(app);
 
                 Assert.Equal(0, app.Ui(() => app.Field<ListView>("lvHistory").Items.Count));
