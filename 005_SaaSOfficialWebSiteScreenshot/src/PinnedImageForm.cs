@@ -357,8 +357,12 @@ namespace SaaS.OfficialWebSite.Screenshot
             int minWidth = 100;
             int minHeight = 100;
 
-            int deltaX = currentMouse.X - _dragOffset.X;
-            int deltaY = currentMouse.Y - _dragOffset.Y;
+            // A left or top grip moves with the window, so its client point stays where it was
+            // pressed, and dragging it outward grows the window.
+            bool left = _dragOffset.X <= ResizeBorder;
+            bool top = _dragOffset.Y <= ResizeBorder;
+            int deltaX = left ? _dragOffset.X - currentMouse.X : currentMouse.X - _dragOffset.X;
+            int deltaY = top ? _dragOffset.Y - currentMouse.Y : currentMouse.Y - _dragOffset.Y;
 
             double aspectRatio = (double)_image.Width / _image.Height;
 
@@ -382,17 +386,16 @@ namespace SaaS.OfficialWebSite.Screenshot
                 newWidth = Math.Max(minWidth, this.Width + deltaX);
                 newHeight = Math.Max(minHeight, (int)(newWidth / aspectRatio));
             }
-            if (_resizeCursor == Cursors.SizeNWSE || _resizeCursor == Cursors.SizeNESW)
+            // The edge opposite a left or top grip stays put.
+            if (left || top)
             {
-                if (currentMouse.X < ResizeBorder * 2)
+                if (left)
                 {
                     newX = Location.X + this.Width - newWidth;
-                    newWidth = this.Width;
                 }
-                if (currentMouse.Y < ResizeBorder * 2)
+                if (top)
                 {
                     newY = Location.Y + this.Height - newHeight;
-                    newHeight = this.Height;
                 }
             }
 
@@ -400,7 +403,7 @@ namespace SaaS.OfficialWebSite.Screenshot
             this.Location = new Point(newX, newY);
             _pictureBox.Size = new Size(ClientSize.Width - BorderWidth * 2, ClientSize.Height - BorderWidth * 2);
 
-            _dragOffset = currentMouse;
+            _dragOffset = new Point(left ? _dragOffset.X : currentMouse.X, top ? _dragOffset.Y : currentMouse.Y);
         }
     }
 }

@@ -100,7 +100,9 @@ namespace SaaS.OfficialWebSite.Screenshot
             EnumWindows(new EnumWindowsProc((hWnd, lParam) =>
             {
                 GetWindowThreadProcessId(hWnd, out uint pid);
-                if (pid == processId)
+                // Hidden helper windows of the process come first; a main form hidden to the
+                // tray is found by its title instead.
+                if (pid == processId && IsWindowVisible(hWnd))
                 {
                     result = hWnd;
                     return false;

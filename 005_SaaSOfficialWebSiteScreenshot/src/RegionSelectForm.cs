@@ -177,13 +177,23 @@ namespace SaaS.OfficialWebSite.Screenshot
 
                 if (_textDragIndex >= 0)
                 {
+                    // No move is recorded for a cancelled drag, so the text goes back to its start.
+                    _textAnnotations[_textDragIndex].Location = _textDragOriginalPosition;
                     CancelTextDrag();
+                    ShowToolbarAfterDrag();
                     InvalidateSelectionArea(Rectangle.Empty, _selection, false);
                     return;
                 }
 
                 DialogResult = DialogResult.Cancel;
                 Close();
+                return;
+            }
+
+            // An open edit or text drag holds an index into the texts, which undo and redo would
+            // shift, so the history waits until it ends.
+            if (IsInlineEditing() || _textDragIndex >= 0)
+            {
                 return;
             }
 
@@ -780,6 +790,24 @@ namespace SaaS.OfficialWebSite.Screenshot
                 return;
             }
             _workingImage = ScreenCaptureHelper.Crop(_screenImage, _selection);
+
+            // A moved selection keeps its shapes: they are drawn again, oldest first, on the new
+            // crop, and each undo snapshot takes the new pixels from before its shape.
+            var history = _undoStack.ToArray();
+            Array.Reverse(history);
+            foreach (var action in history)
+            {
+                if (action.Type != HistoryActionType.DrawShape)
+                {
+                    continue;
+                }
+
+                using (var g = Graphics.FromImage(action.ImageSnapshot))
+                {
+                    g.DrawImage(_workingImage, new Rectangle(Point.Empty, _workingImage.Size));
+                }
+                AnnotationHelper.CommitShape(_workingImage, action.Tool, action.ShapeStart, action.ShapeEnd, action.DrawColor, action.ArrowStyle);
+            }
         }
 
         private bool IsInSelection(Point canvasPoint)
@@ -895,6 +923,7 @@ namespace SaaS.OfficialWebSite.Screenshot
             if (_movingSelection)
             {
                 MoveSelectionTo(e.Location - (Size)_moveGrabOffset, fast: true);
+                RefreshWorkingImage();
                 return;
             }
 
@@ -1433,12 +1462,14 @@ namespace SaaS.OfficialWebSite.Screenshot
         }
 
         /// <summary>
-        /// Any new action clears the redo stack. The snapshots in the popped redo entries are not
-        /// disposed here, unlike in ClearHistory.
+        /// Any new action clears the redo stack and, as in ClearHistory, frees its snapshots.
         /// </summary>
         private void PushUndoAction(HistoryAction action)
         {
-            _redoStack.Clear();
+            while (_redoStack.Count > 0)
+            {
+                _redoStack.Pop().ImageSnapshot?.Dispose();
+            }
             _undoStack.Push(action);
         }
 

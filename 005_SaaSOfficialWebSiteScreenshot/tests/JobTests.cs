@@ -64,6 +64,43 @@ namespace SaaS.OfficialWebSite.Screenshot.Tests
         }
 
         [Fact]
+        public void CopyAfterMovingTheRegionTakesTheNewArea()
+        {
+            using (var form = Ui.Overlay())
+            {
+                Ui.Field<IconButton>(form, "_btnRect").PerformClick();
+                Ui.Drag(form, new Point(30, 30), new Point(90, 90));
+                Ui.Field<IconButton>(form, "_btnMove").PerformClick();
+                Ui.Drag(form, new Point(50, 50), new Point(100, 60));
+                Ui.Call(form, "OnCopyClick", null, EventArgs.Empty);
+                var image = Ui.ClipboardImage();
+                Assert.Equal(AnnotationHelper.PresetColors[0].ToArgb(), image.GetPixel(20, 50).ToArgb());
+                Assert.Equal(Color.FromArgb(160, 120, 128).ToArgb(), image.GetPixel(100, 100).ToArgb());
+            }
+        }
+
+        [Fact]
+        public void DraggingALeftOrTopGripOutwardGrowsThePin()
+        {
+            using (var pinned = new PinnedImageForm(Ui.Pattern(200, 150), new Point(300, 300)))
+            {
+                pinned.Show();
+                Ui.Until(() => pinned.Visible);
+                // The left grip stays at client x 1 while the window follows the pointer.
+                Ui.Call(pinned, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 1, 70, 0));
+                Ui.Call(pinned, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, -39, 70, 0));
+                Ui.Call(pinned, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, -9, 70, 0));
+                Ui.Call(pinned, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, -9, 70, 0));
+                Assert.Equal(new Rectangle(250, 300, 254, 190), pinned.Bounds);
+
+                Ui.Call(pinned, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
+                Ui.Call(pinned, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, -39, -29, 0));
+                Ui.Call(pinned, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, -39, -29, 0));
+                Assert.Equal(new Rectangle(210, 270, 294, 220), pinned.Bounds);
+            }
+        }
+
+        [Fact]
         public void PinShowsTheCropWhereTheRegionWas()
         {
             using (var form = Ui.Overlay())

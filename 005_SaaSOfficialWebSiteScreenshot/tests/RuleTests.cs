@@ -46,6 +46,42 @@ namespace SaaS.OfficialWebSite.Screenshot.Tests
         }
 
         [Fact]
+        public void EscapeDuringATextDragPutsTheTextBack()
+        {
+            using (var form = Ui.Overlay())
+            {
+                var texts = Ui.Field<List<TextAnnotation>>(form, "_textAnnotations");
+                Ui.Field<IconButton>(form, "_btnText").PerformClick();
+                Ui.Mouse(form, "Canvas_MouseDown", new Point(60, 60));
+                Commit(form, "abc");
+                var before = texts[0].Location;
+                var grab = new Point(Origin.X + before.X + 2, Origin.Y + before.Y + 2);
+                Ui.Mouse(form, "Canvas_MouseDown", grab);
+                Ui.Mouse(form, "Canvas_MouseMove", new Point(grab.X + 30, grab.Y + 20));
+                Ui.Keys(form, Keys.Escape);
+                Ui.Mouse(form, "Canvas_MouseUp", new Point(grab.X + 30, grab.Y + 20));
+                Assert.Equal(before, texts[0].Location);
+                Assert.True(Ui.Field<Panel>(form, "_toolbar").Visible);
+            }
+        }
+
+        [Fact]
+        public void UndoWhileEditingATextLeavesTheHistoryAlone()
+        {
+            using (var form = Ui.Overlay())
+            {
+                var texts = Ui.Field<List<TextAnnotation>>(form, "_textAnnotations");
+                Ui.Field<IconButton>(form, "_btnText").PerformClick();
+                Ui.Mouse(form, "Canvas_MouseDown", new Point(60, 60));
+                Commit(form, "abc");
+                Ui.Call(form, "BeginInlineTextEdit", texts[0].Location, 0);
+                Ui.Keys(form, Keys.Control | Keys.Z);
+                Commit(form, "xyz");
+                Assert.Equal("xyz", Assert.Single(texts).Text);
+            }
+        }
+
+        [Fact]
         public void DraggedTextStaysInsideTheSelection()
         {
             using (var form = Ui.Overlay())
