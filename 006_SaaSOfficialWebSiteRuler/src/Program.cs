@@ -30,6 +30,9 @@ namespace SaaS.OfficialWebSite.Ruler
         [DllImport("user32.dll", SetLastError = true)]
         private static extern bool IsWindowVisible(IntPtr hWnd);
         
+        [DllImport("user32.dll", SetLastError = true)]
+        private static extern int GetWindowLong(IntPtr hWnd, int nIndex);
+        
         // Windows API 常量
         private const int SW_RESTORE = 9;
         private const int SW_SHOW = 5;
@@ -39,6 +42,8 @@ namespace SaaS.OfficialWebSite.Ruler
         private const uint SWP_NOACTIVATE = 0x0004;
         private static readonly IntPtr HWND_TOPMOST = new IntPtr(-1);
         private static readonly IntPtr HWND_NOTOPMOST = new IntPtr(-2);
+        private const int GWL_EXSTYLE = -20;
+        private const int WS_EX_TOPMOST = 0x0008;
 
         /// <summary>
         /// 主应用程序入口点。
@@ -97,8 +102,7 @@ namespace SaaS.OfficialWebSite.Ruler
                 
                 // 获取该进程的主窗口
                 IntPtr mainWindow = FindMainWindowOfProcess(process.Id);
-                // Only the first window found for the process is used, which may not be the ruler
-                // form itself.
+                // The first visible window found for the process is used.
                 if (mainWindow != IntPtr.Zero)
                 {
                     BringWindowToFront(mainWindow);
@@ -136,7 +140,8 @@ namespace SaaS.OfficialWebSite.Ruler
             EnumWindows((hWnd, lParam) =>
             {
                 GetWindowThreadProcessId(hWnd, out uint windowProcessId);
-                if (windowProcessId == processId)
+                // Hidden helper windows of the process come first, so only a visible one is taken.
+                if (windowProcessId == processId && IsWindowVisible(hWnd))
                 {
                     result = hWnd;
                     // Returning false makes EnumWindows stop early; its return value is ignored,
@@ -184,8 +189,11 @@ namespace SaaS.OfficialWebSite.Ruler
             SetForegroundWindow(hWnd);
             
             // 临时将窗口置顶再取消，确保窗口可见（因为原应用可能是置顶窗口）
+            // A window that was topmost already, as the ruler is, stays so.
+            bool wasTopMost = (GetWindowLong(hWnd, GWL_EXSTYLE) & WS_EX_TOPMOST) != 0;
             SetWindowPos(hWnd, HWND_TOPMOST, 0, 0, 0, 0, SWP_NOSIZE | SWP_NOMOVE);
-            SetWindowPos(hWnd, HWND_NOTOPMOST, 0, 0, 0, 0, SWP_NOSIZE | SWP_NOMOVE);
+            if (!wasTopMost)
+                SetWindowPos(hWnd, HWND_NOTOPMOST, 0, 0, 0, 0, SWP_NOSIZE | SWP_NOMOVE);
         }
     }
 }
