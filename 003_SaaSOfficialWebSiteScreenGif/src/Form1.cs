@@ -328,15 +328,12 @@ namespace SaaS.OfficialWebSite.ScreenGif
             // monitor choice or the taskbar option take effect.
             _captureRegion = ResolveCaptureRegion();
 
-            if (chkMinimizeOnRecord.Checked || WindowState == FormWindowState.Minimized)
+            // A window minimized already, as btnSelectRegion_Click leaves it, keeps the state
+            // saved before that.
+            if (chkMinimizeOnRecord.Checked && WindowState != FormWindowState.Minimized)
             {
-                // A window minimized already, as btnSelectRegion_Click leaves it, keeps the state
-                // saved before that.
-                if (WindowState != FormWindowState.Minimized)
-                {
-                    _windowStateBeforeRecord = WindowState;
-                    WindowState = FormWindowState.Minimized;
-                }
+                _windowStateBeforeRecord = WindowState;
+                WindowState = FormWindowState.Minimized;
             }
 
             // Pumping messages here lets the minimize, and the hide done by the Resize handler,
