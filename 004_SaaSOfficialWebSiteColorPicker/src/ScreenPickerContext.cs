@@ -436,13 +436,12 @@ namespace SaaS.OfficialWebSite.ColorPicker
 
         private Rectangle GetHintBounds(Size clientSize, Graphics graphics)
         {
-            string hintText = HintText;
             int hintWidth = 360;
             int hintHeight = 36;
 
             if (graphics != null)
             {
-                SizeF hintSize = graphics.MeasureString(hintText, _hintFont);
+                SizeF hintSize = graphics.MeasureString(HintText, _hintFont);
                 hintWidth = (int)Math.Ceiling(hintSize.Width) + 24;
                 hintHeight = (int)Math.Ceiling(hintSize.Height) + 12;
             }
