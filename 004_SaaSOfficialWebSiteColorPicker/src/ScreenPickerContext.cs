@@ -410,11 +410,11 @@ namespace SaaS.OfficialWebSite.ColorPicker
             _lastHudBounds = newHudBounds;
         }
 
-        private void DrawInfoPanel(Graphics graphics, Point location, int panelContentWidth)
+        private void DrawInfoPanel(Graphics graphics, Point location, int magnifierSize)
         {
             // The panel is at least 288 px wide; with the 110 px magnifier it is 122 wide before
             // that minimum applies.
-            int panelWidth = Math.Max(panelContentWidth + 12, 288);
+            int panelWidth = Math.Max(magnifierSize + 12, 288);
             Rectangle panelBounds = new Rectangle(location.X - 4, location.Y, panelWidth, InfoPanelHeight);
             graphics.FillRectangle(_panelBackdropBrush, panelBounds);
             graphics.DrawRectangle(_panelBorderPen, panelBounds);
