@@ -79,7 +79,7 @@ namespace SaaS.OfficialWebSite.Screenshot
 
             // 小键盘
             if (key >= Keys.NumPad0 && key <= Keys.NumPad9)
-                return "Num" + ((int)key - (int)Keys.NumPad0);
+                return "Num" + (key - Keys.NumPad0);
 
             return key.ToString();
         }
