@@ -1077,37 +1077,37 @@ namespace SaaS.OfficialWebSite.Screenshot
 
             if (_selection.Width > 0 && _selection.Height > 0)
             {
-                var ordinaryRect = _selection;
+                var selectionRect = _selection;
 
                 // Once the region is fixed, the annotated working image is shown. While it is
                 // still being dragged out, the raw screen pixels are shown.
                 if (_phase == Phase.Ready && _workingImage != null)
                 {
-                    g.DrawImage(_workingImage, ordinaryRect);
+                    g.DrawImage(_workingImage, selectionRect);
                 }
                 else
                 {
-                    g.DrawImage(_screenImage, ordinaryRect, ordinaryRect, GraphicsUnit.Pixel);
+                    g.DrawImage(_screenImage, selectionRect, selectionRect, GraphicsUnit.Pixel);
                 }
 
-                DrawTextAnnotations(g, ordinaryRect);
+                DrawTextAnnotations(g, selectionRect);
 
                 if (_shapeDrawing && IsShapeDrawTool(_activeTool))
                 {
                     var previousClip = g.Clip;
-                    g.SetClip(ordinaryRect);
+                    g.SetClip(selectionRect);
                     AnnotationHelper.DrawShape(g, _activeTool,
-                        new Point(ordinaryRect.X + _shapeStart.X, ordinaryRect.Y + _shapeStart.Y),
-                        new Point(ordinaryRect.X + _shapeCurrent.X, ordinaryRect.Y + _shapeCurrent.Y),
+                        new Point(selectionRect.X + _shapeStart.X, selectionRect.Y + _shapeStart.Y),
+                        new Point(selectionRect.X + _shapeCurrent.X, selectionRect.Y + _shapeCurrent.Y),
                         _drawColor, GetShapeLineArrow());
                     g.Clip = previousClip;
                 }
 
-                ScreenshotTheme.DrawSelectionFrame(g, ordinaryRect, movingSelection);
+                ScreenshotTheme.DrawSelectionFrame(g, selectionRect, movingSelection);
 
                 if (!movingSelection && (_drawing || _phase == Phase.Ready))
                 {
-                    ScreenshotTheme.DrawSizeBadge(g, ordinaryRect, canvasRect, $"{ordinaryRect.Width} × {ordinaryRect.Height}");
+                    ScreenshotTheme.DrawSizeBadge(g, selectionRect, canvasRect, $"{selectionRect.Width} × {selectionRect.Height}");
                 }
             }
         }
