@@ -30,8 +30,8 @@ namespace SaaS.OfficialWebSite.ScreenGif
             if (!RegisterHotKey(Handle, HotkeyId, 0, (uint)(key & Keys.KeyCode)))
             {
                 ReleaseHandle();
-                // The key being taken by another program is the usual reason; the stand-in
-                // user32 under Mono sets no last error, so the code is named here.
+                // The key being taken by another program is the usual reason, so that code is
+                // named here rather than read from the last error.
                 throw new Win32Exception(ErrorHotkeyAlreadyRegistered);
             }
             _registered = true;
